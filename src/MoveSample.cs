@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Moves this object 2 units along x and back forever, easing in and out, after a 0.1 second delay.
+/// </summary>
+public class MoveSample : MonoBehaviour
+{
+    void Start()
+    {
+        iTween.MoveBy(gameObject, iTween.Hash("x", 2, "easeType", "easeInOutExpo", "loopType", "pingPong", "delay", .1));
+    }
+}
