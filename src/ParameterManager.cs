@@ -529,7 +529,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		IEnumerable<TomieRecords.Param> recordParams = SingletonMonoBehaviour<SODBAccess>.Instance.tomieRecords.param.Where(p => p.RecordId == recordId);
 		if(recordParams.Count() > 0)
 		{
-			if(PlayerPrefs.GetInt(recordId.ToString()) == 0)
+			if(PlayerPrefs.GetInt("RecordCount" + recordId.ToString()) == 0)
 			{
 				TomieRecords.Param recordParam = recordParams.First ();
 
@@ -598,7 +598,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		IEnumerable<TomieItems.Param> itemParams = SingletonMonoBehaviour<SODBAccess>.Instance.tomieItems.param.Where(p => p.ItemId == itemId);
 		if(itemParams.Count() > 0)
 		{
-			if(PlayerPrefs.GetInt(itemId.ToString()) == 0)
+			if(PlayerPrefs.GetInt("ItemCount" + itemId.ToString()) == 0)
 			{
 				TomieItems.Param itemParam = itemParams.First ();
 				

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Kit
+{
+	public static void Build ()
+	{
+	}
+}

@@ -1,0 +1,48 @@
+// Each test starts the scene anew as the player does, with its own saved preferences, a fixed
+// random seed and the printed output captured. Engine state is static, so tests run one at a time.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+public abstract class Scene : IDisposable
+{
+	protected StringWriter output = new StringWriter ();
+	protected string prefsFile = Path.Combine (Path.GetTempPath (), "prefs-" + Guid.NewGuid () + ".json");
+
+	protected Scene ()
+	{
+		Console.SetOut (output);
+		Engine.Reset ();
+		PlayerPrefs.Load (prefsFile);
+		UnityEngine.Random.seed = 7;
+	}
+
+	protected void Room ()
+	{
+		global::Room.Build ();
+		Host.Frames (1);
+	}
+
+	// The app's message, and the output it printed.
+	protected string Send (string name, string method, string arg = null)
+	{
+		output.GetStringBuilder ().Clear ();
+		object result = Host.SendApp (name, method, arg);
+		Host.Frames (1);
+		return result == null ? output.ToString () : result.ToString ();
+	}
+
+	protected static void Seconds (float seconds)
+	{
+		Host.Frames ((int)Math.Round (seconds * 30));
+	}
+
+	public void Dispose ()
+	{
+		Console.SetOut (new StreamWriter (Console.OpenStandardOutput ()) { AutoFlush = true });
+		File.Delete (prefsFile);
+	}
+}
