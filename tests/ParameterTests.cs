@@ -3,8 +3,6 @@ using Xunit;
 
 public class ParameterTests : Scene
 {
-	ParameterManager Parameters { get { return ParameterManager.Instance; } }
-
 	[Fact]
 	public void MoodRecoversWhileIdleUpToSixtyAndComesBackAfterAReload ()
 	{

@@ -40,6 +40,29 @@ public abstract class Scene : IDisposable
 		Host.Frames ((int)Math.Round (seconds * 30));
 	}
 
+	// Runs frames until the condition holds; false when it never did within the frames given.
+	protected static bool Until (Func<bool> condition, int frames = 3000)
+	{
+		for (int i = 0; i < frames; i++) {
+			if (condition ()) {
+				return true;
+			}
+			Host.Frames (1);
+		}
+		return condition ();
+	}
+
+	protected static ParameterManager Parameters { get { return ParameterManager.Instance; } }
+
+	protected static TomieDataController Data { get { return TomieDataController.Instance; } }
+
+	protected static Animator Body { get { return GameObject.Find ("Tomie2DBody").GetComponent<Animator> (); } }
+
+	protected static Vector3 Position (string name)
+	{
+		return GameObject.Find (name).transform.position;
+	}
+
 	public void Dispose ()
 	{
 		Console.SetOut (new StreamWriter (Console.OpenStandardOutput ()) { AutoFlush = true });
