@@ -186,7 +186,7 @@ public static class Room
 		box.gameObject.AddComponent<ProductScript> ();
 		main.objProduct = box.gameObject;
 
-		GameObject recordPlayer = Picture ("record_player", null, new Vector3 (-4, 1, 4)).gameObject;
+		GameObject recordPlayer = Picture ("record_player", null, new Vector3 (-2, 1, 4.5f)).gameObject;
 		recordPlayer.AddComponent<Animator> ();
 		GameObject recordQuad = Picture ("RecordQuad", recordPlayer, Vector3.zero).gameObject;
 		Box (recordQuad, Vector3.one, false);

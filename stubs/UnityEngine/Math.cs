@@ -162,8 +162,21 @@ namespace UnityEngine
 
 		public static Vector3 operator * (Quaternion q, Vector3 v)
 		{
-			Quaternion r = q * new Quaternion (v.x, v.y, v.z, 0) * Inverse (q);
-			return new Vector3 (r.x, r.y, r.z);
+			return Rotate (q, Vector3.zero, v, Vector3.zero);
+		}
+
+		// offset + q * v + origin, worked in double so that a point taken into a frame and back
+		// comes back as it was.
+		internal static Vector3 Rotate (Quaternion q, Vector3 origin, Vector3 v, Vector3 offset)
+		{
+			double vx = (double)v.x + origin.x, vy = (double)v.y + origin.y, vz = (double)v.z + origin.z;
+			double tx = 2 * ((double)q.y * vz - (double)q.z * vy);
+			double ty = 2 * ((double)q.z * vx - (double)q.x * vz);
+			double tz = 2 * ((double)q.x * vy - (double)q.y * vx);
+			return new Vector3 (
+				(float)(vx + q.w * tx + ((double)q.y * tz - (double)q.z * ty) + offset.x),
+				(float)(vy + q.w * ty + ((double)q.z * tx - (double)q.x * tz) + offset.y),
+				(float)(vz + q.w * tz + ((double)q.x * ty - (double)q.y * tx) + offset.z));
 		}
 
 		public static bool operator == (Quaternion a, Quaternion b)

@@ -477,7 +477,13 @@ namespace UnityEngine
 
 		public Vector3 position {
 			get { return parentTransform == null ? localPosition : parentTransform.TransformPoint (localPosition); }
-			set { localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint (value); }
+			set {
+				// The position it already has leaves the local one as it is, with no rounding drift.
+				Vector3 p = position;
+				if (value.x != p.x || value.y != p.y || value.z != p.z) {
+					localPosition = parentTransform == null ? value : parentTransform.InverseTransformPoint (value);
+				}
+			}
 		}
 
 		public Quaternion rotation {
@@ -495,12 +501,12 @@ namespace UnityEngine
 
 		public Vector3 TransformPoint (Vector3 point)
 		{
-			return position + rotation * Vector3.Scale (lossyScale, point);
+			return Quaternion.Rotate (rotation, Vector3.zero, Vector3.Scale (lossyScale, point), position);
 		}
 
 		public Vector3 InverseTransformPoint (Vector3 point)
 		{
-			Vector3 local = Quaternion.Inverse (rotation) * (point - position);
+			Vector3 local = Quaternion.Rotate (Quaternion.Inverse (rotation), -position, point, Vector3.zero);
 			Vector3 scale = lossyScale;
 			return new Vector3 (local.x / scale.x, local.y / scale.y, local.z / scale.z);
 		}

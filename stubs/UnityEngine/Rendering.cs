@@ -21,7 +21,7 @@ namespace UnityEngine
 
 		public Vector3 WorldToViewportPoint (Vector3 position)
 		{
-			Vector3 local = Quaternion.Inverse (transform.rotation) * (position - transform.position);
+			Vector3 local = Quaternion.Rotate (Quaternion.Inverse (transform.rotation), -transform.position, position, Vector3.zero);
 			return new Vector3 (local.x / (2 * orthographicSize * aspect) + 0.5f, local.y / (2 * orthographicSize) + 0.5f, local.z);
 		}
 
@@ -40,7 +40,7 @@ namespace UnityEngine
 		{
 			Vector3 v = ScreenToViewportPoint (position);
 			Vector3 local = new Vector3 ((v.x - 0.5f) * 2 * orthographicSize * aspect, (v.y - 0.5f) * 2 * orthographicSize, position.z);
-			return transform.position + transform.rotation * local;
+			return Quaternion.Rotate (transform.rotation, Vector3.zero, local, transform.position);
 		}
 
 		public Ray ScreenPointToRay (Vector3 position)
