@@ -26,6 +26,12 @@ public abstract class Scene : IDisposable
 		Host.Frames (1);
 	}
 
+	protected void Kit ()
+	{
+		global::Kit.Build ();
+		Host.Frames (1);
+	}
+
 	// The app's message, and the output it printed.
 	protected string Send (string name, string method, string arg = null)
 	{

@@ -16,6 +16,7 @@ public class iTween : MonoBehaviour
 	bool pingPong;
 	bool forward = true;
 	bool begun;
+	bool stopped;
 
 	public static Hashtable Hash (params object[] pairs)
 	{
@@ -53,6 +54,7 @@ public class iTween : MonoBehaviour
 		if (type != "value") {
 			foreach (iTween running in target.GetComponents<iTween> ()) {
 				if (running.type == type) {
+					running.stopped = true;
 					Destroy (running);
 				}
 			}
@@ -100,6 +102,9 @@ public class iTween : MonoBehaviour
 
 	void Update ()
 	{
+		if (stopped) {
+			return;
+		}
 		elapsed += Time.deltaTime;
 		if (elapsed < delay) {
 			return;
@@ -117,6 +122,7 @@ public class iTween : MonoBehaviour
 			elapsed = delay;
 			return;
 		}
+		stopped = true;
 		Destroy (this);
 		if (args ["oncomplete"] != null) {
 			gameObject.SendMessage ((string)args ["oncomplete"], args ["oncompleteparams"]);

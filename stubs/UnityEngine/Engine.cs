@@ -8,6 +8,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static int loading;
+		internal static List<Object> pending = new List<Object> ();
 		static HashSet<string> inside = new HashSet<string> ();
 
 		public static void BeginLoad ()
@@ -73,6 +74,7 @@ namespace UnityEngine
 		// LateUpdate and OnGUI.
 		public static void Frame (float dt)
 		{
+			DestroyPending ();
 			Time.deltaTime = dt;
 			Time.time += dt;
 			Time.frameCount++;
@@ -122,6 +124,16 @@ namespace UnityEngine
 			}
 			GUILayout.pressed = null;
 			Input.EndFrame ();
+			DestroyPending ();
+		}
+
+		static void DestroyPending ()
+		{
+			while (pending.Count > 0) {
+				Object obj = pending [0];
+				pending.RemoveAt (0);
+				Object.DestroyNow (obj);
+			}
 		}
 
 		// A trigger box that a character controller's position has entered since the last frame
@@ -166,6 +178,7 @@ namespace UnityEngine
 				}
 			}
 			GameObject.all.Clear ();
+			pending.Clear ();
 			Resources.Clear ();
 			inside.Clear ();
 			loading = 0;
@@ -175,6 +188,7 @@ namespace UnityEngine
 			Input.Reset ();
 			GUILayout.labels.Clear ();
 			TouchScreenKeyboard.current = null;
+			Application.quitting = false;
 		}
 	}
 }

@@ -126,7 +126,15 @@ namespace UnityEngine
 			return value;
 		}
 
+		// As in Unity, the object goes at the end of the frame; until then it is still there.
 		public static void Destroy (Object obj)
+		{
+			if (obj != null) {
+				Engine.pending.Add (obj);
+			}
+		}
+
+		internal static void DestroyNow (Object obj)
 		{
 			if (obj == null) {
 				return;
