@@ -65,7 +65,7 @@ public class KitTests : Scene
 		Kit ();
 		GameObject entry = GameObject.Find ("AlbumListItem(Clone)");
 		Assert.Equal ("Glass Bead", entry.GetComponentInChildren<GUIText> ().text);
-		Assert.Equal (4, List.childCount);
+		Assert.Equal (4, List.GetComponentsInChildren<ListChild> ().Length);
 		Host.Click ("AlbumListItem(Clone)");
 		Assert.Equal ("unSetable", entry.renderer.material.mainTexture.name);
 		Assert.Contains ("CL CHIP:Glass Bead, Status:2", output.ToString ());

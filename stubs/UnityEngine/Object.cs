@@ -207,7 +207,6 @@ namespace UnityEngine
 		bool active = true;
 		internal bool asset;
 		public int layer;
-		public string tag = "Untagged";
 
 		public GameObject () : this ("New Game Object")
 		{
@@ -342,7 +341,6 @@ namespace UnityEngine
 			GameObject clone = new GameObject (name);
 			clone.active = active;
 			clone.layer = layer;
-			clone.tag = tag;
 			map [this] = clone;
 			map [transform] = clone.transform;
 			foreach (Component c in components) {
@@ -522,15 +520,6 @@ namespace UnityEngine
 		public void Translate (Vector3 translation, Space relativeTo = Space.Self)
 		{
 			position += relativeTo == Space.World ? translation : rotation * translation;
-		}
-
-		public int childCount {
-			get { return children.Count; }
-		}
-
-		public Transform GetChild (int index)
-		{
-			return children [index];
 		}
 
 		public IEnumerator GetEnumerator ()
@@ -738,12 +727,7 @@ namespace UnityEngine
 	}
 
 	public class ScriptableObject : Object
-	{
-		public static T CreateInstance<T> () where T : ScriptableObject, new()
-		{
-			return new T ();
-		}
-	}
+	{	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute

@@ -157,11 +157,6 @@ namespace UnityEngine
 			currentVelocity = Vector3.zero;
 		}
 
-		public void Resume ()
-		{
-			stopped = false;
-		}
-
 		internal override void OnEnabledChanged (bool value)
 		{
 			path = false;
