@@ -52,17 +52,7 @@ namespace UnityEngine
 
 		static List<T> Live<T> () where T : Behaviour
 		{
-			List<T> found = new List<T> ();
-			foreach (GameObject go in GameObject.all) {
-				if (go.activeInHierarchy) {
-					foreach (Component c in go.components) {
-						if (c is T && ((T)c).enabled) {
-							found.Add ((T)c);
-						}
-					}
-				}
-			}
-			return found;
+			return Object.FindObjectsOfType<T> ().Where (b => b.enabled).ToList ();
 		}
 
 		static bool Alive (Behaviour b)
@@ -140,19 +130,8 @@ namespace UnityEngine
 		// sends OnTriggerEnter to both objects.
 		static void CheckTriggers ()
 		{
-			List<BoxCollider> triggers = new List<BoxCollider> ();
-			List<CharacterController> movers = new List<CharacterController> ();
-			foreach (GameObject go in GameObject.all) {
-				if (go.activeInHierarchy) {
-					foreach (Component c in go.components) {
-						if (c is BoxCollider && ((BoxCollider)c).isTrigger) {
-							triggers.Add ((BoxCollider)c);
-						} else if (c is CharacterController) {
-							movers.Add ((CharacterController)c);
-						}
-					}
-				}
-			}
+			BoxCollider[] triggers = Object.FindObjectsOfType<BoxCollider> ().Where (b => b.isTrigger).ToArray ();
+			CharacterController[] movers = Object.FindObjectsOfType<CharacterController> ();
 			HashSet<string> now = new HashSet<string> ();
 			foreach (BoxCollider trigger in triggers) {
 				foreach (CharacterController mover in movers) {

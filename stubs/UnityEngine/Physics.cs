@@ -93,22 +93,16 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit ();
 			float nearest = distance;
-			foreach (GameObject go in GameObject.all) {
-				if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) {
+			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider> ()) {
+				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) {
 					continue;
 				}
-				foreach (Component c in go.components) {
-					BoxCollider box = c as BoxCollider;
-					if (box == null || !box.enabled) {
-						continue;
-					}
-					float t = box.Intersect (ray);
-					if (t >= 0 && t <= nearest) {
-						nearest = t;
-						hitInfo.collider = box;
-						hitInfo.distance = t;
-						hitInfo.point = ray.origin + ray.direction * t;
-					}
+				float t = box.Intersect (ray);
+				if (t >= 0 && t <= nearest) {
+					nearest = t;
+					hitInfo.collider = box;
+					hitInfo.distance = t;
+					hitInfo.point = ray.origin + ray.direction * t;
 				}
 			}
 			return hitInfo.collider != null;

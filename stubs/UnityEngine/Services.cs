@@ -135,7 +135,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
 		public Vector2 deltaPosition;
 		public TouchPhase phase;
@@ -144,9 +143,7 @@ namespace UnityEngine
 	public enum KeyCode
 	{
 		None,
-		Escape,
-		Return,
-		Space
+		Escape
 	}
 
 	// The host sets the pointer, the touches and the keys before each frame.
