@@ -1,19 +1,33 @@
 // The host's part of a Unity player: frames, the touch panel's pointer and touches sent to the
 // object pressed, the app's messages (UnitySendMessage), pause and the keyboard.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 
 public static class Host
 {
 	public const float Step = 1 / 30f;
+	// The player's frames follow the clock, as on a phone; the tests run theirs at once.
+	public static bool paced;
+	static bool paused;
+	static System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew ();
+	static double due;
 
+	// A paused game runs no script; its frames only let the time pass.
 	public static void Frames (int count)
 	{
 		for (int i = 0; i < count && !Application.quitting; i++) {
-			Engine.Frame (Step);
+			if (paced) {
+				due = Math.Max (due, clock.Elapsed.TotalSeconds) + Step;
+				Thread.Sleep (TimeSpan.FromSeconds (Math.Max (0, due - clock.Elapsed.TotalSeconds)));
+			}
+			if (!paused) {
+				Engine.Frame (Step);
+			}
 		}
 	}
 
@@ -27,7 +41,7 @@ public static class Host
 	}
 
 	// The camera that shows the point: the first whose view holds it.
-	public static Camera CameraFor (Vector3 world)
+	static Camera CameraFor (Vector3 world)
 	{
 		foreach (Camera cam in UnityEngine.Object.FindObjectsOfType<Camera> ()) {
 			Vector3 v = cam.WorldToViewportPoint (world);
@@ -54,6 +68,25 @@ public static class Host
 		Input.SetTouches (touch);
 	}
 
+	// The object under the screen point: the first collider that the ray hits through a camera
+	// whose view holds the point, the given camera tried first.
+	static GameObject Hit (Vector3 screen, Camera first)
+	{
+		List<Camera> cameras = UnityEngine.Object.FindObjectsOfType<Camera> ().ToList ();
+		if (first != null) {
+			cameras.Remove (first);
+			cameras.Insert (0, first);
+		}
+		foreach (Camera cam in cameras) {
+			Vector3 v = cam.ScreenToViewportPoint (screen);
+			RaycastHit hit;
+			if (v.x >= 0 && v.x <= 1 && v.y >= 0 && v.y <= 1 && Physics.Raycast (cam.ScreenPointToRay (screen), out hit)) {
+				return hit.transform.gameObject;
+			}
+		}
+		return null;
+	}
+
 	static void Send (GameObject target, string message)
 	{
 		if (target) {
@@ -61,46 +94,52 @@ public static class Host
 		}
 	}
 
-	// Press on the object, move the pointer by the given screen points, one a frame, release.
-	public static void Gesture (GameObject target, Vector3 start, params Vector3[] path)
+	// Press at the start, hold the pointer at each point of the path a frame, release. The object
+	// pressed gets OnMouseDown, OnMouseDrag each frame it is held, OnMouseUp, and OnMouseUpAsButton
+	// when released over it.
+	static void Gesture (Camera cam, Vector3 start, params Vector3[] path)
 	{
+		GameObject target = Hit (start, cam);
 		Pointer (start, true, TouchPhase.Began, Vector2.zero);
 		Send (target, "OnMouseDown");
 		Frames (1);
 		Vector3 last = start;
 		foreach (Vector3 p in path) {
-			Pointer (p, true, TouchPhase.Moved, p - last);
+			Pointer (p, true, p == last ? TouchPhase.Stationary : TouchPhase.Moved, p - last);
 			last = p;
 			Send (target, "OnMouseDrag");
 			Frames (1);
 		}
 		Pointer (last, false, TouchPhase.Ended, Vector2.zero);
 		Send (target, "OnMouseUp");
-		if (path.Length == 0 || last == start) {
+		if (target != null && Hit (last, cam) == target) {
 			Send (target, "OnMouseUpAsButton");
 		}
 		Frames (1);
 		Input.SetTouches ();
 	}
 
+	// A press held for a frame at the object's screen point, through the camera that shows it.
 	public static void Click (string name)
 	{
 		GameObject go = Find (name);
-		Gesture (go, ScreenPoint (go));
+		Vector3 at = ScreenPoint (go);
+		Gesture (CameraFor (go.transform.position), at, at);
 	}
 
 	// Drag the object to the floor point x,z: held past the tap threshold, then moved there.
 	public static void Drag (string name, float x, float z)
 	{
 		GameObject go = Find (name);
+		Camera cam = CameraFor (go.transform.position);
 		Vector3 start = ScreenPoint (go);
-		Vector3 end = CameraFor (go.transform.position).WorldToScreenPoint (new Vector3 (x, 0, z));
+		Vector3 end = cam.WorldToScreenPoint (new Vector3 (x, 0, z));
 		end.z = 0;
 		Vector3[] path = new Vector3[12];
 		for (int i = 0; i < path.Length; i++) {
 			path [i] = i < 6 ? start + new Vector3 (1, 0, 0) : Vector3.Lerp (start, end, (i - 5) / 6f);
 		}
-		Gesture (go, start, path);
+		Gesture (cam, start, path);
 	}
 
 	public static void Swipe (string name, float dx, float dy, int frames)
@@ -111,10 +150,10 @@ public static class Host
 		for (int i = 0; i < frames; i++) {
 			path [i] = start + new Vector3 (dx, dy, 0) * ((i + 1f) / frames);
 		}
-		Gesture (go, start, path);
+		Gesture (CameraFor (go.transform.position), start, path);
 	}
 
-	// The pointer on the screen itself, over no object: a pan from one point to another.
+	// The pointer moved from one screen point to another, on whatever lies under it.
 	public static void Pan (Vector3 from, Vector3 to)
 	{
 		Vector3[] path = new Vector3[10];
@@ -126,7 +165,8 @@ public static class Host
 
 	public static void Tap (float x, float y)
 	{
-		Gesture (null, new Vector3 (x, y, 0));
+		Vector3 at = new Vector3 (x, y, 0);
+		Gesture (null, at, at);
 	}
 
 	// Two fingers moving from d1 to d2 pixels apart about the screen's centre.
@@ -172,11 +212,12 @@ public static class Host
 		return null;
 	}
 
-	public static void Pause (bool paused)
+	public static void Pause (bool pause)
 	{
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<MonoBehaviour> ().Select (b => b.gameObject).Distinct ().ToArray ()) {
-			go.SendMessage ("OnApplicationPause", paused, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage ("OnApplicationPause", pause, SendMessageOptions.DontRequireReceiver);
 		}
+		paused = pause;
 		Frames (1);
 	}
 

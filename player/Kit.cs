@@ -65,8 +65,9 @@ public static class Kit
 		Dialog ("ThreeDialog", "Positive", "Newtral", "Negative");
 		Resources.Register ("ListItemPrefab/AlbumListItem", ListItem ("AlbumListItem", null, ""));
 
-		// The list: its camera, its items under List, stacked by index.
+		// The list: its camera, its items under List, stacked down by index from the view's top.
 		Camera listCam = View ("ListView", 0);
+		listCam.transform.position = new Vector3 (0, -4, -10);
 		ListView listView = listCam.gameObject.AddComponent<ListView> ();
 		listView.num = 5;
 		listView.lvCam = listCam;
@@ -75,7 +76,7 @@ public static class Kit
 		album.unSetable.name = "unSetable";
 		album.doSetable = new Texture2D (64, 64);
 		album.doSetable.name = "doSetable";
-		GameObject list = Make ("List", null, 0, 4);
+		GameObject list = Make ("List", null, 0, 0);
 		for (int i = 0; i < 3; i++) {
 			ListItem ("ListItem" + i, list, "Item " + i);
 		}
@@ -84,9 +85,10 @@ public static class Kit
 		Camera gui = View ("GUICamera", 100);
 		gui.gameObject.AddComponent<GUICAMERA_CONTROL> ().cam = gui;
 		Make ("GUIAnchor", gui.gameObject, 1, 0);
-		Button ("TestButton", null, 98, 4).AddComponent<TestScript> ();
-		Button ("TestButton1", null, 100, 4).AddComponent<TestScript1> ();
-		Button ("TestButton2", null, 102, 4).AddComponent<TestScript2> ();
+		// The dialogs open at the origin at their opener's depth, there in front of the list.
+		Button ("TestButton", null, 98, 4).AddComponent<TestScript> ().transform.localPosition = new Vector3 (98, 4, -1);
+		Button ("TestButton1", null, 100, 4).AddComponent<TestScript1> ().transform.localPosition = new Vector3 (100, 4, -1);
+		Button ("TestButton2", null, 102, 4).AddComponent<TestScript2> ().transform.localPosition = new Vector3 (102, 4, -1);
 		GameObject picker = Make ("NumPicker", null, 100, 2);
 		picker.AddComponent<NumPicker> ();
 		Button ("Arrow_UP", picker, 1, 0);

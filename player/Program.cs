@@ -18,6 +18,7 @@ public static class Program
 			Console.Error.WriteLine ("usage: player room|kit");
 			return 2;
 		}
+		Host.paced = true;
 		Host.Frames (1);
 		string line;
 		while (!Application.quitting && (line = Console.ReadLine ()) != null) {
@@ -82,10 +83,10 @@ public static class Program
 			Host.Pause (false);
 			break;
 		case "type":
-			Host.Type (line.Substring (5));
+			Host.Type (line.Length > 5 ? line.Substring (5) : "");
 			break;
 		case "button":
-			Host.Button (line.Substring (7));
+			Host.Button (line.Length > 7 ? line.Substring (7) : "");
 			break;
 		case "show":
 			Show ();
@@ -99,11 +100,24 @@ public static class Program
 		}
 	}
 
-	// Every active object with its position and what it shows, then the saved preferences.
+	static string F2 (params float[] values)
+	{
+		return "(" + string.Join (", ", values.Select (v => v.ToString ("F2", CultureInfo.InvariantCulture))) + ")";
+	}
+
+	// Every active object with its position and what it shows where it differs from the default,
+	// then the saved preferences.
 	static void Show ()
 	{
 		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform> ()) {
 			string state = "";
+			Quaternion q = t.rotation;
+			if (q.x != 0 || q.y != 0 || q.z != 0) {
+				state += " rotation=" + F2 (q.x, q.y, q.z, q.w);
+			}
+			if (t.localScale != Vector3.one) {
+				state += " scale=" + F2 (t.localScale.x, t.localScale.y, t.localScale.z);
+			}
 			foreach (Component c in t.gameObject.GetComponents<Component> ()) {
 				if (c is SpriteRenderer) {
 					SpriteRenderer sr = (SpriteRenderer)c;
@@ -113,12 +127,25 @@ public static class Program
 				} else if (c is Animator) {
 					state += " animator=" + c;
 				} else if (c is Camera) {
-					state += " size=" + ((Camera)c).orthographicSize.ToString ("F2", CultureInfo.InvariantCulture);
+					Camera cam = (Camera)c;
+					state += " size=" + cam.orthographicSize.ToString ("F2", CultureInfo.InvariantCulture);
+					if (cam.rect.x != 0 || cam.rect.y != 0 || cam.rect.width != 1 || cam.rect.height != 1) {
+						state += " rect=" + F2 (cam.rect.x, cam.rect.y, cam.rect.width, cam.rect.height);
+					}
 				} else if (c is AudioSource) {
 					AudioSource a = (AudioSource)c;
 					state += " audio=" + (a.clip == null ? "none" : a.clip.name) + (a.isPlaying ? "(playing)" : "");
 				} else if (c is GUIText) {
-					state += " text=\"" + ((GUIText)c).text.Replace ("\n", "\\n") + "\"";
+					GUIText text = (GUIText)c;
+					state += " text=\"" + text.text.Replace ("\n", "\\n") + "\"" + (text.fontSize != 0 ? " fontSize=" + text.fontSize : "");
+				}
+				if (c is Renderer) {
+					foreach (Material m in ((Renderer)c).materials) {
+						Vector2 offset = m.mainTextureOffset;
+						state += m.mainTexture != null ? " texture=" + m.mainTexture.name : "";
+						state += offset.x != 0 || offset.y != 0 ? " offset=" + F2 (offset.x, offset.y) : "";
+						state += m.renderQueue != 2000 ? " queue=" + m.renderQueue : "";
+					}
 				}
 			}
 			Console.WriteLine (t.name + " " + t.position + state);

@@ -62,7 +62,9 @@ public static class Room
 
 	static GameObject Area (string name, float x, float z, float sx, float sz)
 	{
+		// On the Ignore Raycast layer: a press goes through the area to what stands in it.
 		GameObject area = Make (name, null, new Vector3 (x, 0, z));
+		area.layer = 2;
 		area.AddComponent<ItemController> ();
 		Box (area, new Vector3 (sx, 0.5f, sz), true);
 		return area;
@@ -79,7 +81,6 @@ public static class Room
 		BGMManager bgm = Single<BGMManager> ("BGMManager");
 		bgm.defaultAudioClip = Clip ("DefaultBGM");
 		bgm.audio.clip = bgm.defaultAudioClip;
-		bgm.audio.loop = true;
 		Single<GetBGMController> ("GetBGMController");
 		Single<AudioManager> ("AudioManager").audio.clip = Clip ("TapSE");
 		Single<MoneySEManager> ("MoneySEManager").audio.clip = Clip ("MoneySE");
@@ -131,7 +132,7 @@ public static class Room
 		Animator bodyAnimator = body.gameObject.AddComponent<Animator> ();
 		bodyAnimator.runtimeAnimatorController = Resources.Load ("Tomie2DAnimator") as RuntimeAnimatorController;
 		GameObject head = Picture ("Tomie2DHead", body.gameObject, new Vector3 (0, 1, 0)).gameObject;
-		head.AddComponent<Animator> ();
+		head.AddComponent<Animator> ().runtimeAnimatorController = Resources.Load ("Tomie2DHeadAnimator") as RuntimeAnimatorController;
 		GameObject headBack = Picture ("Tomie2DHeadBack", body.gameObject, new Vector3 (0, 1, 0)).gameObject;
 		GameObject shadow = Make ("Tomie2DShadow", tomie, new Vector3 (0, 1.6f, 0));
 		shadow.AddComponent<Projector> ();

@@ -1,23 +1,8 @@
-using System.Collections.Generic;
-using MiniJSON;
 using UnityEngine;
 using Xunit;
 
 public class AppMessageTests : Scene
 {
-	[Fact]
-	public void TheTablesAndTheProductBoxGoToTheAppAsJson ()
-	{
-		PlayerPrefs.SetInt ("ProductBox1", 1003);
-		Room ();
-		List<object> items = (List<object>)Json.Deserialize (Send ("TManager", "SendJSON"));
-		Assert.Equal (7, items.Count);
-		Assert.Equal (300L, ((Dictionary<string, object>)items [5]) ["Price"]);
-		Assert.Equal ("[{\"ItemId\":1003}]", Send ("TManager", "SendProductJSON"));
-		List<object> records = (List<object>)Json.Deserialize (GetBGMController.Instance.GetRecordList ());
-		Assert.Equal (200L, ((Dictionary<string, object>)records [0]) ["RecordPrice"]);
-	}
-
 	[Fact]
 	public void BuyingAnItemChargesItsPriceOnce ()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 public class ClickTests : Scene
 {
 	[Fact]
-	public void TheProductBoxPosterAndCatAnswer ()
+	public void TheProductBoxAndPosterAnswerClicksAndTheCatTakesAPose ()
 	{
 		PlayerPrefs.SetInt ("ProductBox1", 1004);
 		Room ();

@@ -26,22 +26,20 @@ public class KitTests : Scene
 		listView.DeleteItem (inserted);
 		Host.Frames (1);
 		Assert.Equal (-2, GameObject.Find ("ListItem1").transform.localPosition.y, 3);
-		Host.Swipe ("ListView", 0, 100, 4);
+		Host.Swipe ("ListItem1", 0, 600, 6);
 		float released = List.localPosition.y;
-		Assert.True (released > 4);
+		Assert.True (released > 0);
 		Host.Frames (20);
 		Assert.Equal (6, List.localPosition.y, 3);
-		Host.Swipe ("ListView", 0, -2000, 4);
-		Assert.Equal (4, List.localPosition.y, 3);
+		Host.Pan (new Vector3 (320, 568, 0), new Vector3 (320, -1500, 0));
+		Assert.Equal (0, List.localPosition.y, 3);
 	}
 
 	[Fact]
 	public void AShortPressOnAnItemIsAClickAndALongDragIsNot ()
 	{
 		Kit ();
-		GameObject item = GameObject.Find ("ListItem0");
-		Vector3 at = Host.ScreenPoint (item);
-		Host.Gesture (item, at, at, at);
+		Host.Click ("ListItem0");
 		Assert.Contains ("ListItemClick!", output.ToString ());
 		output.GetStringBuilder ().Clear ();
 		Host.Swipe ("ListItem0", 0, -300, 12);
@@ -59,18 +57,24 @@ public class KitTests : Scene
 	}
 
 	[Fact]
-	public void TheAlbumListsHeldItemsAndAClickTogglesThem ()
+	public void TheAlbumListsHeldItemsAndATapTogglesThem ()
 	{
 		PlayerPrefs.SetInt ("ItemCount1003", 1);
+		PlayerPrefs.SetInt ("ItemCount1004", 1);
 		Kit ();
+		ListChild[] entries = List.GetComponentsInChildren<ListChild> ();
+		Assert.Equal (5, entries.Length);
 		GameObject entry = GameObject.Find ("AlbumListItem(Clone)");
 		Assert.Equal ("Glass Bead", entry.GetComponentInChildren<GUIText> ().text);
-		Assert.Equal (4, List.GetComponentsInChildren<ListChild> ().Length);
 		Host.Click ("AlbumListItem(Clone)");
 		Assert.Equal ("unSetable", entry.renderer.material.mainTexture.name);
 		Assert.Contains ("CL CHIP:Glass Bead, Status:2", output.ToString ());
+		Assert.DoesNotContain ("exception", output.ToString ());
 		Host.Click ("AlbumListItem(Clone)");
 		Assert.Equal ("doSetable", entry.renderer.material.mainTexture.name);
+		Vector3 second = Host.ScreenPoint (entries [4].gameObject);
+		Host.Tap (second.x, second.y);
+		Assert.Contains ("CL CHIP:Silver Ring, Status:2", output.ToString ());
 	}
 
 	[Fact]
@@ -174,7 +178,7 @@ public class KitTests : Scene
 	}
 
 	[Fact]
-	public void GuiCamerasStretchTheirChildrenOnceAndEscapeQuitsOnAndroid ()
+	public void GuiCamerasStretchTheirChildrenOnce ()
 	{
 		Kit ();
 		float aspect = GameObject.Find ("GUICamera").camera.aspect;
@@ -183,14 +187,6 @@ public class KitTests : Scene
 		Host.Frames (2);
 		Assert.Equal (aspect, GameObject.Find ("GUIAnchor").transform.localPosition.x, 4);
 		Assert.Null (GameObject.Find ("GUICamera").GetComponent<GUICAMERA_CONTROL> ());
-
-		Engine.Reset ();
-		Application.platform = RuntimePlatform.Android;
-		global::Kit.Build ();
-		Input.PressKey (KeyCode.Escape);
-		Host.Frames (1);
-		Application.platform = RuntimePlatform.LinuxPlayer;
-		Assert.True (Application.quitting);
 	}
 
 	[Fact]

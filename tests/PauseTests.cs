@@ -52,6 +52,8 @@ public class PauseTests : Scene
 		Send ("TManager", "CheckActivationTime");
 		Parameters.mood = 20;
 		Host.Pause (true);
+		Host.Frames (300);
+		Assert.Equal (20, Parameters.mood);
 		PlayerPrefs.SetString ("SleepStartTime", System.DateTime.Now.AddSeconds (-18).ToString ());
 		Host.Pause (false);
 		Assert.InRange (Parameters.mood, 30, 31);

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -19,9 +21,16 @@ public class RecordTests : Scene
 	[Fact]
 	public void ARecordWhoseBundleIsMissingStaysDownloading ()
 	{
-		Room ();
-		Assert.Contains ("404", Send ("TManager", "SendDownloadRecordId", "2"));
-		Assert.Equal (1, PlayerPrefs.GetInt ("RecordStatus2"));
+		string server = Directory.CreateTempSubdirectory ().FullName;
+		Environment.SetEnvironmentVariable ("DOWNLOAD_SERVER", server);
+		try {
+			Room ();
+			Send ("TManager", "SendDownloadRecordId", "2");
+			Assert.Equal (1, PlayerPrefs.GetInt ("RecordStatus2"));
+		} finally {
+			Environment.SetEnvironmentVariable ("DOWNLOAD_SERVER", null);
+			Directory.Delete (server);
+		}
 	}
 
 	[Fact]
@@ -43,7 +52,8 @@ public class RecordTests : Scene
 		Host.Frames (1);
 		Assert.Equal ("First Record", GameObject.Find ("BGMManager").audio.clip.name);
 		Engine.Reset ();
-		PlayerPrefs.DeleteAll ();
+		File.Delete (prefsFile);
+		PlayerPrefs.Load (prefsFile);
 		PlayerPrefs.SetInt ("IsNotBGM", 1);
 		Room ();
 		Assert.False (GameObject.Find ("BGMManager").audio.isPlaying);

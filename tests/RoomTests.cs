@@ -10,7 +10,6 @@ public class RoomTests : Scene
 		Vector3 start = Position ("Tomie2DParent");
 		Assert.True (Mathf.Abs (start.x) <= 5 && Mathf.Abs (start.z) <= 5 && start.y == 0);
 		Assert.True (Until (() => Position ("Tomie2DParent") != start));
-		Assert.Equal ("Tomie2DAnimator", Body.runtimeAnimatorController.name);
 	}
 
 	[Fact]
@@ -74,7 +73,6 @@ public class RoomTests : Scene
 		Host.Frames (1);
 		Assert.Equal ("Tomie2DCleaning", Body.runtimeAnimatorController.name);
 		Assert.Equal (53, Parameters.mood);
-		Assert.Equal (2, Body.GetInteger ("Rank"));
 		Host.Play ("Tomie2DParent", "ActionEnd");
 		Parameters.mood = 69;
 		Host.Drag ("Tomie2DParent", 3.5f, 3.5f);

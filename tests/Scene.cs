@@ -1,5 +1,5 @@
-// Each test starts the scene anew as the player does, with its own saved preferences, a fixed
-// random seed and the printed output captured. Engine state is static, so tests run one at a time.
+// Each test starts the scene anew as the player does, with its own saved preferences and the
+// printed output captured. Engine state is static, so tests run one at a time.
 using System;
 using System.IO;
 using UnityEngine;
@@ -17,7 +17,6 @@ public abstract class Scene : IDisposable
 		Console.SetOut (output);
 		Engine.Reset ();
 		PlayerPrefs.Load (prefsFile);
-		UnityEngine.Random.seed = 7;
 	}
 
 	protected void Room ()

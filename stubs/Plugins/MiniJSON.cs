@@ -22,12 +22,8 @@ namespace MiniJSON
 
 		static void Write (Utf8JsonWriter writer, object value)
 		{
-			if (value == null) {
-				writer.WriteNullValue ();
-			} else if (value is string) {
+			if (value is string) {
 				writer.WriteStringValue ((string)value);
-			} else if (value is bool) {
-				writer.WriteBooleanValue ((bool)value);
 			} else if (value is IDictionary) {
 				writer.WriteStartObject ();
 				foreach (DictionaryEntry entry in (IDictionary)value) {
@@ -41,8 +37,6 @@ namespace MiniJSON
 					Write (writer, item);
 				}
 				writer.WriteEndArray ();
-			} else if (value is float || value is double || value is decimal) {
-				writer.WriteNumberValue (System.Convert.ToDouble (value));
 			} else if (value is System.IConvertible && ((System.IConvertible)value).GetTypeCode () >= System.TypeCode.SByte && ((System.IConvertible)value).GetTypeCode () <= System.TypeCode.UInt64) {
 				writer.WriteNumberValue (System.Convert.ToInt64 (value));
 			} else {
@@ -79,15 +73,7 @@ namespace MiniJSON
 			case JsonValueKind.String:
 				return element.GetString ();
 			case JsonValueKind.Number:
-				long integer;
-				if (element.TryGetInt64 (out integer)) {
-					return integer;
-				}
-				return element.GetDouble ();
-			case JsonValueKind.True:
-				return true;
-			case JsonValueKind.False:
-				return false;
+				return element.GetInt64 ();
 			default:
 				return null;
 			}

@@ -152,8 +152,6 @@ public class iTween : MonoBehaviour
 	static float Ease (string easetype, float t)
 	{
 		switch (easetype) {
-		case "linear":
-			return t;
 		case "easeInOutCubic":
 			return t < 0.5f ? 4 * t * t * t : 1 - (float)System.Math.Pow (-2 * t + 2, 3) / 2;
 		case "easeInOutExpo":

@@ -68,11 +68,16 @@ namespace UnityEngine
 			Time.deltaTime = dt;
 			Time.time += dt;
 			Time.frameCount++;
+			// Behaviours made during a Start are started in the same frame, before any Update.
 			List<MonoBehaviour> behaviours = Live<MonoBehaviour> ();
-			foreach (MonoBehaviour b in behaviours) {
-				if (!b.started && Alive (b)) {
-					b.started = true;
-					b.Receive ("Start", null);
+			for (bool starting = true; starting; behaviours = Live<MonoBehaviour> ()) {
+				starting = false;
+				foreach (MonoBehaviour b in behaviours) {
+					if (!b.started && Alive (b)) {
+						b.started = true;
+						b.Receive ("Start", null);
+						starting = true;
+					}
 				}
 			}
 			CheckTriggers ();
@@ -148,7 +153,8 @@ namespace UnityEngine
 			inside = now;
 		}
 
-		// The whole engine state back to an empty scene at time 0, for a new start.
+		// The whole engine state back to an empty scene at time 0, with random numbers from a fixed
+		// seed: a new start that plays the same each time.
 		public static void Reset ()
 		{
 			foreach (GameObject go in GameObject.all.ToArray ()) {
@@ -168,6 +174,7 @@ namespace UnityEngine
 			GUILayout.labels.Clear ();
 			TouchScreenKeyboard.current = null;
 			Application.quitting = false;
+			Random.generator = new System.Random (7);
 		}
 	}
 }

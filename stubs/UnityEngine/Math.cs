@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's math types (see README): vectors, rotations, rectangles, Mathf
-// and a seedable Random.
+// and Random.
 using System;
 using System.Globalization;
 
@@ -34,13 +34,9 @@ namespace UnityEngine
 		public static Vector2 operator - (Vector2 a, Vector2 b) { return new Vector2 (a.x - b.x, a.y - b.y); }
 		public static Vector2 operator * (Vector2 a, float d) { return new Vector2 (a.x * d, a.y * d); }
 		public static Vector2 operator / (Vector2 a, float d) { return new Vector2 (a.x / d, a.y / d); }
-		public static bool operator == (Vector2 a, Vector2 b) { return (a - b).magnitude < 1e-5f; }
-		public static bool operator != (Vector2 a, Vector2 b) { return !(a == b); }
 		public static implicit operator Vector3 (Vector2 v) { return new Vector3 (v.x, v.y, 0); }
 		public static implicit operator Vector2 (Vector3 v) { return new Vector2 (v.x, v.y); }
 
-		public override bool Equals (object o) { return o is Vector2 && this == (Vector2)o; }
-		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode (); }
 		public override string ToString () { return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
 	}
 
@@ -178,16 +174,6 @@ namespace UnityEngine
 				(float)(vy + q.w * ty + ((double)q.z * tx - (double)q.x * tz) + offset.y),
 				(float)(vz + q.w * tz + ((double)q.x * ty - (double)q.y * tx) + offset.z));
 		}
-
-		public static bool operator == (Quaternion a, Quaternion b)
-		{
-			return Math.Abs (a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f;
-		}
-
-		public static bool operator != (Quaternion a, Quaternion b) { return !(a == b); }
-
-		public override bool Equals (object o) { return o is Quaternion && this == (Quaternion)o; }
-		public override int GetHashCode () { return x.GetHashCode () ^ y.GetHashCode () ^ z.GetHashCode () ^ w.GetHashCode (); }
 	}
 
 	public struct Rect
@@ -228,11 +214,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random generator = new System.Random ();
-
-		public static int seed {
-			set { generator = new System.Random (value); }
-		}
+		internal static System.Random generator = new System.Random ();
 
 		// The maximum is exclusive, as Unity's integer Range.
 		public static int Range (int min, int max)

@@ -50,11 +50,6 @@ namespace UnityEngine
 			return base.GetHashCode ();
 		}
 
-		public override string ToString ()
-		{
-			return name + " (" + GetType ().Name + ")";
-		}
-
 		public static Object Instantiate (Object original)
 		{
 			GameObject go = original as GameObject;
@@ -93,16 +88,20 @@ namespace UnityEngine
 			return (T)Instantiate ((Object)original);
 		}
 
-		// Unity copies serialized state: every field but delegates and [NonSerialized] ones, with
-		// references inside the copied tree pointing at their copies.
+		// Unity copies serialized state: public and [SerializeField] fields, not [NonSerialized] ones
+		// or delegates, with references inside the copied tree pointing at their copies.
+		static bool Serialized (FieldInfo f)
+		{
+			return (f.IsPublic || f.IsDefined (typeof(SerializeField), false)) && !f.IsDefined (typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom (f.FieldType);
+		}
+
 		static void CopyFields (object from, object to, Dictionary<object, object> map)
 		{
 			for (Type t = from.GetType (); t != typeof(Object) && t != null; t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (f.IsNotSerialized || typeof(Delegate).IsAssignableFrom (f.FieldType)) {
-						continue;
+					if (Serialized (f)) {
+						f.SetValue (to, Remap (f.GetValue (from), map));
 					}
-					f.SetValue (to, Remap (f.GetValue (from), map));
 				}
 			}
 		}
@@ -196,8 +195,7 @@ namespace UnityEngine
 
 	public enum Space
 	{
-		World,
-		Self
+		World
 	}
 
 	public class GameObject : Object
@@ -207,10 +205,6 @@ namespace UnityEngine
 		bool active = true;
 		internal bool asset;
 		public int layer;
-
-		public GameObject () : this ("New Game Object")
-		{
-		}
 
 		public GameObject (string name)
 		{
@@ -444,11 +438,6 @@ namespace UnityEngine
 		{
 			return gameObject.GetComponentsInChildren<T> ();
 		}
-
-		public void SendMessage (string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			gameObject.SendMessage (methodName, value, options);
-		}
 	}
 
 	public class Transform : Component, IEnumerable
@@ -517,9 +506,9 @@ namespace UnityEngine
 			return new Vector3 (local.x / scale.x, local.y / scale.y, local.z / scale.z);
 		}
 
-		public void Translate (Vector3 translation, Space relativeTo = Space.Self)
+		public void Translate (Vector3 translation, Space relativeTo)
 		{
-			position += relativeTo == Space.World ? translation : rotation * translation;
+			position += translation;
 		}
 
 		public IEnumerator GetEnumerator ()
@@ -530,6 +519,7 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
+		[SerializeField]
 		bool isEnabled = true;
 
 		public bool enabled {
@@ -711,11 +701,7 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction
-	{
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		internal float until;

@@ -2,33 +2,29 @@
 // a character controller, trigger boxes (Engine.cs) and a nav mesh agent walking on the floor plane.
 namespace UnityEngine
 {
+	// Every collider is a box about its object's position: a box collider's size, or the default
+	// character controller's height 2 and radius 0.5.
 	public class Collider : Component
 	{
-		public bool enabled = true;
 		public bool isTrigger;
-	}
 
-	public class BoxCollider : Collider
-	{
-		public Vector3 center;
-		public Vector3 size = Vector3.one;
-
-		Vector3 ToBox (Vector3 point)
-		{
-			return transform.InverseTransformPoint (point) - center;
+		internal virtual Vector3 Box {
+			get { return new Vector3 (1, 2, 1); }
 		}
 
 		internal bool Contains (Vector3 point)
 		{
-			Vector3 p = ToBox (point);
+			Vector3 p = transform.InverseTransformPoint (point);
+			Vector3 size = Box;
 			return System.Math.Abs (p.x) <= size.x / 2 + 1e-4f && System.Math.Abs (p.y) <= size.y / 2 + 1e-4f && System.Math.Abs (p.z) <= size.z / 2 + 1e-4f;
 		}
 
 		// The distance along the ray to where it enters the box, or -1 when it misses it.
 		internal float Intersect (Ray ray)
 		{
-			Vector3 o = ToBox (ray.origin);
-			Vector3 d = ToBox (ray.origin + ray.direction) - o;
+			Vector3 o = transform.InverseTransformPoint (ray.origin);
+			Vector3 d = transform.InverseTransformPoint (ray.origin + ray.direction) - o;
+			Vector3 size = Box;
 			float[] origin = { o.x, o.y, o.z };
 			float[] direction = { d.x, d.y, d.z };
 			float[] half = { size.x / 2, size.y / 2, size.z / 2 };
@@ -47,6 +43,15 @@ namespace UnityEngine
 				far = System.Math.Min (far, System.Math.Max (t1, t2));
 			}
 			return near <= far + 1e-5f ? near : -1;
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 size = Vector3.one;
+
+		internal override Vector3 Box {
+			get { return size; }
 		}
 	}
 
@@ -73,7 +78,6 @@ namespace UnityEngine
 	public struct RaycastHit
 	{
 		public Vector3 point;
-		public float distance;
 		public Collider collider;
 
 		public Transform transform {
@@ -88,20 +92,19 @@ namespace UnityEngine
 			return Raycast (ray, out hitInfo, Mathf.Infinity, ~(1 << 2));
 		}
 
-		// The nearest box collider on the layers of the mask that the ray enters.
+		// The nearest collider on the layers of the mask that the ray enters.
 		public static bool Raycast (Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit ();
 			float nearest = distance;
-			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider> ()) {
-				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) {
+			foreach (Collider box in Object.FindObjectsOfType<Collider> ()) {
+				if ((layerMask & (1 << box.gameObject.layer)) == 0) {
 					continue;
 				}
 				float t = box.Intersect (ray);
 				if (t >= 0 && t <= nearest) {
 					nearest = t;
 					hitInfo.collider = box;
-					hitInfo.distance = t;
 					hitInfo.point = ray.origin + ray.direction * t;
 				}
 			}

@@ -54,13 +54,8 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public int width;
-		public int height;
-
 		public Texture2D (int width, int height)
 		{
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -87,6 +82,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public bool enabled = true;
+		[SerializeField]
 		Material[] materialArray = { new Material () };
 
 		public Material material {
@@ -162,12 +158,6 @@ namespace UnityEngine
 			parameters [name] = value;
 		}
 
-		public int GetInteger (string name)
-		{
-			object value;
-			return parameters.TryGetValue (name, out value) ? (int)value : 0;
-		}
-
 		public void SetTrigger (string name)
 		{
 			parameters [name] = true;
@@ -201,7 +191,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool loop;
 		bool playing;
 		float oneShotUntil = -1;
 
@@ -346,7 +335,6 @@ namespace UnityEngine
 	// the build. A URL is looked up there by its file name; a missing file is a failed download.
 	public class WWW : IDisposable
 	{
-		public static string serverFolder = Environment.GetEnvironmentVariable ("DOWNLOAD_SERVER") ?? Path.Combine (AppContext.BaseDirectory, "server");
 		public string error;
 		public string text = "";
 		public AssetBundle assetBundle;
@@ -356,7 +344,8 @@ namespace UnityEngine
 		{
 			WWW www = new WWW ();
 			string path = url.Split ('?') [0];
-			string file = Path.Combine (serverFolder, path.Substring (path.LastIndexOf ('/') + 1));
+			string server = Environment.GetEnvironmentVariable ("DOWNLOAD_SERVER") ?? Path.Combine (AppContext.BaseDirectory, "server");
+			string file = Path.Combine (server, path.Substring (path.LastIndexOf ('/') + 1));
 			if (path.Length == 0 || !File.Exists (file)) {
 				www.error = "404 Not Found: " + url;
 			} else {

@@ -54,16 +54,16 @@ namespace UnityEngine
 			}
 		}
 
-		public static int GetInt (string key, int defaultValue = 0)
+		public static int GetInt (string key)
 		{
 			object value;
-			return values.TryGetValue (key, out value) && value is int ? (int)value : defaultValue;
+			return values.TryGetValue (key, out value) && value is int ? (int)value : 0;
 		}
 
-		public static string GetString (string key, string defaultValue = "")
+		public static string GetString (string key)
 		{
 			object value;
-			return values.TryGetValue (key, out value) && value is string ? (string)value : defaultValue;
+			return values.TryGetValue (key, out value) && value is string ? (string)value : "";
 		}
 
 		public static void SetInt (string key, int value)
@@ -74,11 +74,6 @@ namespace UnityEngine
 		public static void SetString (string key, string value)
 		{
 			values [key] = value;
-		}
-
-		public static void DeleteAll ()
-		{
-			values.Clear ();
 		}
 
 		public static void Save ()
@@ -100,9 +95,6 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor,
-		WindowsEditor,
-		IPhonePlayer,
 		Android,
 		LinuxPlayer
 	}
@@ -129,8 +121,7 @@ namespace UnityEngine
 		Began,
 		Moved,
 		Stationary,
-		Ended,
-		Canceled
+		Ended
 	}
 
 	public struct Touch
@@ -142,18 +133,16 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Escape
 	}
 
-	// The host sets the pointer, the touches and the keys before each frame.
+	// The host sets the pointer and the touches before each frame.
 	public static class Input
 	{
 		public static Vector3 mousePosition;
 		static bool pressed;
 		static bool wasPressed;
 		static Touch[] touches = new Touch[0];
-		static List<KeyCode> keysDown = new List<KeyCode> ();
 
 		public static void SetMouse (Vector3 position, bool down)
 		{
@@ -164,11 +153,6 @@ namespace UnityEngine
 		public static void SetTouches (params Touch[] current)
 		{
 			touches = current;
-		}
-
-		public static void PressKey (KeyCode key)
-		{
-			keysDown.Add (key);
 		}
 
 		public static int touchCount { get { return touches.Length; } }
@@ -193,15 +177,15 @@ namespace UnityEngine
 			return !pressed && wasPressed;
 		}
 
+		// The touch panel has no keys.
 		public static bool GetKeyDown (KeyCode key)
 		{
-			return keysDown.Contains (key);
+			return false;
 		}
 
 		internal static void EndFrame ()
 		{
 			wasPressed = pressed;
-			keysDown.Clear ();
 		}
 
 		internal static void Reset ()
@@ -209,7 +193,6 @@ namespace UnityEngine
 			mousePosition = Vector3.zero;
 			pressed = wasPressed = false;
 			touches = new Touch[0];
-			keysDown.Clear ();
 		}
 	}
 
