@@ -386,7 +386,6 @@ namespace UnityEngine
 
 	public class Component : Object
 	{
-		[NonSerialized]
 		internal GameObject owner;
 
 		public GameObject gameObject {
@@ -442,9 +441,7 @@ namespace UnityEngine
 
 	public class Transform : Component, IEnumerable
 	{
-		[NonSerialized]
 		internal Transform parentTransform;
-		[NonSerialized]
 		internal List<Transform> children = new List<Transform> ();
 		public Vector3 localPosition;
 		public Quaternion localRotation = Quaternion.identity;
@@ -545,11 +542,8 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		[NonSerialized]
 		internal bool awoken;
-		[NonSerialized]
 		internal bool started;
-		[NonSerialized]
 		internal List<Coroutine> coroutines = new List<Coroutine> ();
 
 		static Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo> ();

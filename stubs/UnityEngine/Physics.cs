@@ -97,14 +97,14 @@ namespace UnityEngine
 		{
 			hitInfo = new RaycastHit ();
 			float nearest = distance;
-			foreach (Collider box in Object.FindObjectsOfType<Collider> ()) {
-				if ((layerMask & (1 << box.gameObject.layer)) == 0) {
+			foreach (Collider collider in Object.FindObjectsOfType<Collider> ()) {
+				if ((layerMask & (1 << collider.gameObject.layer)) == 0) {
 					continue;
 				}
-				float t = box.Intersect (ray);
+				float t = collider.Intersect (ray);
 				if (t >= 0 && t <= nearest) {
 					nearest = t;
-					hitInfo.collider = box;
+					hitInfo.collider = collider;
 					hitInfo.point = ray.origin + ray.direction * t;
 				}
 			}
