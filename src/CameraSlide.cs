@@ -34,7 +34,7 @@ public class CameraSlide : MonoBehaviour
 		Debug.Log ("sec:" + sec);
 		// Slides left by one full viewport width every sec seconds.
 		x = x - Time.deltaTime / sec;
-		// Past dist, the viewport snaps to full screen, the end callback runs, and the camera
+		// Past dist, the viewport snaps to full screen, the end callback runs once, and the camera
 		// object is removed if IsDestroy is set.
 		if (x < dist) {
 
@@ -45,6 +45,7 @@ public class CameraSlide : MonoBehaviour
 			if (this.IsDestroy) {
 				Destroy (this.gameObject);
 			}
+			this.enabled = false;
 		} else {
 			cam.rect = new Rect (x, 0.0f, 1.0f, 1.0f);     
 		}

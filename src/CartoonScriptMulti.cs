@@ -49,11 +49,11 @@ public class CartoonScriptMulti : MonoBehaviour
 	{
 		//next or prev check
 		if (Mathf.Approximately (distPos.x, min)) {
-			prev.enabled = false;
-			next.enabled = true;
-		} else if (Mathf.Approximately (distPos.x, max)) {
 			prev.enabled = true;
 			next.enabled = false;
+		} else if (Mathf.Approximately (distPos.x, max)) {
+			prev.enabled = false;
+			next.enabled = true;
 		} else {
 			prev.enabled = true;
 			next.enabled = true;

@@ -92,23 +92,25 @@ public class GetBGMController : SingletonMonoBehaviour<GetBGMController>
 	}
 	
 	/// <summary>
-	/// BundleURL and downloadRecordId are shared fields, so a second start before this finishes
-	/// makes both coroutines use the newer values.
+	/// BundleURL and downloadRecordId are shared fields, so this start's values are kept before a
+	/// second start changes them.
 	/// </summary>
 	IEnumerator DownloadAndCache ()
 	{
+		int recordId = downloadRecordId;
+		string url = BundleURL;
 		while (!Caching.ready){
 			yield return null;
 		}
 		
-		using (WWW www = WWW.LoadFromCacheOrDownload (BundleURL, version)) {
+		using (WWW www = WWW.LoadFromCacheOrDownload (url, version)) {
 			yield return www;
 			// On error, status stays 1, so a failed download is not marked complete.
 			if (www.error != null) {
 				throw new System.Exception ("WWW download had an error:" + www.error);
 			}
 
-			PlayerPrefs.SetInt("RecordStatus" + downloadRecordId.ToString(), 2);
+			PlayerPrefs.SetInt("RecordStatus" + recordId.ToString(), 2);
 			PlayerPrefs.Save ();
 			// Only caches the bundle; loaded assets are kept.
 			www.assetBundle.Unload (false);
@@ -141,10 +143,12 @@ public class GetBGMController : SingletonMonoBehaviour<GetBGMController>
 	
 	IEnumerator DownloadAndPlay ()
 	{
+		int recordId = downloadRecordId;
+		string url = BundleURL;
 		while (!Caching.ready){
 			yield return null;
 		}
-		using (WWW www = WWW.LoadFromCacheOrDownload (BundleURL, version)) {
+		using (WWW www = WWW.LoadFromCacheOrDownload (url, version)) {
 			yield return www;
 			if (www.error != null) {
 				throw new System.Exception ("WWW download had an error:" + www.error);
@@ -152,7 +156,7 @@ public class GetBGMController : SingletonMonoBehaviour<GetBGMController>
 
 			// The bundle's main asset must be an AudioClip or the cast throws.
 			SingletonMonoBehaviour<BGMManager>.Instance.ChangeBGM((AudioClip)www.assetBundle.mainAsset);
-			PlayerPrefs.SetInt("RecordStatus" + downloadRecordId.ToString(), 2);
+			PlayerPrefs.SetInt("RecordStatus" + recordId.ToString(), 2);
 			PlayerPrefs.Save ();
 			www.assetBundle.Unload (false);
 		}

@@ -43,7 +43,7 @@ public class InputTextAddFix : MonoBehaviour
 		}else{
 			a = str;
 		}
-		guiText.text = a;
+		guiText.text = a + fixText;
 	}
 	
 }

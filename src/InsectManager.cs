@@ -94,7 +94,7 @@ public class InsectManager : SingletonMonoBehaviour<InsectManager> {
 			break;
 		case 1:
 			//お手伝いフラグが立っている時は登場しない		
-			if (!SingletonMonoBehaviour<ParameterManager>.Instance.isWorkFlag){
+			if (!SingletonMonoBehaviour<ParameterManager>.Instance.isWorkFlag && !isInsect){
 				isInsect = true;
 			}
 			break;

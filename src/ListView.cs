@@ -88,7 +88,7 @@ public class ListView : MonoBehaviour
 
 	public void MouseDown ()
 	{
-
+		dy = 0;
 	}
 
 	void OnMouseDrag ()
@@ -98,6 +98,8 @@ public class ListView : MonoBehaviour
 
 	public void MouseDrag ()
 	{
+		if (Input.touchCount < 1)
+			return;
 
 		dy = Input.GetTouch (0).deltaPosition.y;
 		//deltaにて稼動量が一致していないため調整
@@ -221,7 +223,10 @@ public class ListView : MonoBehaviour
 			li.obj.transform.localPosition = pos;
 		}
 		//リスト座標最大値更新
-		listMaxY = deltaY * (objs.Count - num);
+		listMaxY = listMinY + deltaY * (objs.Count - num);
+		if (listMinY > listMaxY) {
+			listMaxY = listMinY;
+		}
 	}
 
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 
@@ -462,7 +463,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 	public void SetWorkStartTime(){
 		//add 181110
 		System.DateTime current = System.DateTime.Now;
-		PlayerPrefs.SetString(PARAMETER_WORK_STARTTIME, current.ToString ());
+		PlayerPrefs.SetString(PARAMETER_WORK_STARTTIME, current.ToString (CultureInfo.InvariantCulture));
 		PlayerPrefs.SetInt(PARAMETER_WORK_STARTMOOD, mood);
 		PlayerPrefs.Save ();
 	}
@@ -505,7 +506,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		}
 		else
 		{
-			previousActivationTime = System.DateTime.Parse(strPreviousActivationTime);
+			previousActivationTime = System.DateTime.Parse(strPreviousActivationTime, CultureInfo.InvariantCulture);
 		}
 
 		System.DateTime current = System.DateTime.Now;
@@ -521,7 +522,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 			NativeMethods.OpenPresentView (5001);
 		}
 
-		PlayerPrefs.SetString(PARAMETER_PREVIOUSACTIVATIONNAME, current.ToString());
+		PlayerPrefs.SetString(PARAMETER_PREVIOUSACTIVATIONNAME, current.ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.Save();
 	}
 	public void GetRecordFromManager(int recordId)
@@ -660,7 +661,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 
 			if (System.DateTime.TryParse(
 				boostStartDateTimeString,
-					out boostStartDateTime
+					CultureInfo.InvariantCulture, DateTimeStyles.None, out boostStartDateTime
 				)) {
 
 				// Active only strictly after the start and up to PARAMETER_BOOSTSPAN minutes after
@@ -688,7 +689,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 				// still sees the old state at that moment.
 				mood = 100;
 
-				PlayerPrefs.SetString(PARAMETER_BOOST_STARTTIME, System.DateTime.Now.ToString());
+				PlayerPrefs.SetString(PARAMETER_BOOST_STARTTIME, System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
 				PlayerPrefs.Save();
 			}
 		}
@@ -732,7 +733,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 	{
 		string workStartTime = PlayerPrefs.GetString (PARAMETER_WORK_STARTTIME);
 
-		if (System.DateTime.TryParse (workStartTime, out dtWorkStartTime)) {
+		if (System.DateTime.TryParse (workStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out dtWorkStartTime)) {
 			PlayerPrefs.SetInt(PARAMETER_WORK_RECALCULATEFLAG, 1);
 			PlayerPrefs.Save();
 			
@@ -786,7 +787,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 
 			// The sleep start time is saved on every pause and used by all of the mood-by-time
 			// methods on resume.
-			PlayerPrefs.SetString (PARAMETER_SLEEP_STARTTIME, System.DateTime.Now.ToString ());
+			PlayerPrefs.SetString (PARAMETER_SLEEP_STARTTIME, System.DateTime.Now.ToString (CultureInfo.InvariantCulture));
 			PlayerPrefs.Save ();
 		}
 		else {
@@ -800,7 +801,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 				
 				string workStartTime = PlayerPrefs.GetString (PARAMETER_WORK_STARTTIME);
 
-				if (System.DateTime.TryParse (workStartTime, out dtWorkStartTime)) {
+				if (System.DateTime.TryParse (workStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out dtWorkStartTime)) {
 					System.DateTime dtWorkPrevTime = System.DateTime.Now;
 					System.TimeSpan ts = dtWorkPrevTime - dtWorkStartTime;
 					
@@ -822,7 +823,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		System.TimeSpan remainTimeSpan = System.TimeSpan.Zero;
 		if (System.DateTime.TryParse (
 			PlayerPrefs.GetString (PARAMETER_BOOST_STARTTIME),
-			out boostStartDateTime
+			CultureInfo.InvariantCulture, DateTimeStyles.None, out boostStartDateTime
 		)) {
 		
 			if (current.CompareTo (boostStartDateTime) > 0) {
@@ -850,10 +851,10 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		//AW mood < 50, mood calculate
 		float remainSleepSecondsForAutoWork = 0f;
 		// Auto work must first recover mood to 50 before it can work again. This is the time that
-		// recovery costs, and it is taken off the working time below. Example: mood 40 gives 3.6 *
-		// 10 = 36 seconds.
+		// recovery costs, and it is taken off the working time below. Example: mood 40 gives 1.8 *
+		// 10 = 18 seconds.
 		if (isAutoWorkingFlag && (mood < 50)) {
-			remainSleepSecondsForAutoWork = PARAMETER_EXPENSESPAN * (50 - mood);
+			remainSleepSecondsForAutoWork = PARAMETER_RECOVERYSPAN * (50 - mood);
 			Debug.Log("WSFAW:" + remainSleepSecondsForAutoWork.ToString());
 
 		}
@@ -1057,7 +1058,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		
 		System.DateTime parseSleepStartTime;
 		
-		if (System.DateTime.TryParse (sleepStartTime, out parseSleepStartTime)) {
+		if (System.DateTime.TryParse (sleepStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out parseSleepStartTime)) {
 			//get prev time
 			System.DateTime dtWorkPrevTime = System.DateTime.Now;
 			System.TimeSpan ts = dtWorkPrevTime - parseSleepStartTime;
@@ -1078,7 +1079,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		
 		System.DateTime parseSleepStartTime;
 		
-		if (System.DateTime.TryParse (sleepStartTime, out parseSleepStartTime)) {
+		if (System.DateTime.TryParse (sleepStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out parseSleepStartTime)) {
 			//get prev time
 			System.DateTime dtWorkPrevTime = System.DateTime.Now;
 			System.TimeSpan ts = dtWorkPrevTime - parseSleepStartTime;
@@ -1115,7 +1116,7 @@ public class ParameterManager : SingletonMonoBehaviour<ParameterManager> {
 		
 		System.DateTime parseSleepStartTime;
 		
-		if (System.DateTime.TryParse (sleepStartTime, out parseSleepStartTime)) {
+		if (System.DateTime.TryParse (sleepStartTime, CultureInfo.InvariantCulture, DateTimeStyles.None, out parseSleepStartTime)) {
 			//get prev time
 			System.DateTime dtWorkPrevTime = System.DateTime.Now;
 			System.TimeSpan ts = dtWorkPrevTime - parseSleepStartTime;

@@ -57,7 +57,7 @@ public class TomieCameraController : MonoBehaviour {
 	
 	void Update() {
 		if ( TManager.Instance.isTappable ) {
-			if ( TManager.Instance.isGame && CheckYPosition() && !TomieDataController.Instance.isTapped){
+			if ( TManager.Instance.isGame && (CheckYPosition() || isAcceptedMouseDown) && !TomieDataController.Instance.isTapped){
 				
 				if ( Input.touchCount == 2 ) {
 					// A newly placed finger resets the reference distance so the zoom does not

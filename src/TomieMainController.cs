@@ -34,28 +34,6 @@ public class TomieMainController : MonoBehaviour
 		
 		tomie2DController.Tomie2DLookAt(RandomPositon());
 		sitPoint = sitPointGameObject.transform.position + new Vector3(0.5f, 0, -0.5f);
-		
-		defaultShadowPosition = tomie2DShadow.transform.localPosition;
-
-		if (SingletonMonoBehaviour<ParameterManager>.Instance.isWorkingSleepFlag == true) {
-			SingletonMonoBehaviour<ParameterManager>.Instance.StartWork();
-		} else {
-			SingletonMonoBehaviour<ParameterManager>.Instance.InitProductItemsFormPlayerPref();
-			SingletonMonoBehaviour<ParameterManager>.Instance.CalculateMoodBySleepTimeSpan();
-		}
-		
-		ChangeAnimatorController(defaultAnimatorControllerName);
-		
-		float tomieY = tomieHeight * 0.5f * Mathf.Sin(3437.7468f);
-		tomieY = tomieY + 0.25f;
-
-		tomie2DGameObject.transform.parent.localPosition = new Vector3 (0.0f, tomieY, 0.0f);
-
-		tomie2DHeadAnimator = tomie2DHead.GetComponent<Animator> ();
-
-		if (SingletonMonoBehaviour<ParameterManager>.Instance.isRandomActionFlag == true) {
-			DoRandomAction();
-		}
 
 		Vector3 candlePoint = GameObject.Find ("AreaCandle").transform.position;
 		candlePosition = new Vector3 (candlePoint.x, 0, candlePoint.z);
@@ -71,6 +49,28 @@ public class TomieMainController : MonoBehaviour
 
 		Vector3 workingPoint = GameObject.Find ("SitArea").transform.position;
 		readyForWorkingPosition = new Vector3 (workingPoint.x, 0, workingPoint.z - 2);
+		
+		defaultShadowPosition = tomie2DShadow.transform.localPosition;
+
+		if (SingletonMonoBehaviour<ParameterManager>.Instance.isWorkingSleepFlag == true) {
+			SingletonMonoBehaviour<ParameterManager>.Instance.StartWork();
+		} else {
+			SingletonMonoBehaviour<ParameterManager>.Instance.InitProductItemsFormPlayerPref();
+			SingletonMonoBehaviour<ParameterManager>.Instance.CalculateMoodBySleepTimeSpan();
+		}
+		
+		ChangeAnimatorController(defaultAnimatorControllerName);
+		
+		float tomieY = tomieHeight * 0.5f * Mathf.Sin(60 * Mathf.Deg2Rad);
+		tomieY = tomieY + 0.25f;
+
+		tomie2DGameObject.transform.parent.localPosition = new Vector3 (0.0f, tomieY, 0.0f);
+
+		tomie2DHeadAnimator = tomie2DHead.GetComponent<Animator> ();
+
+		if (SingletonMonoBehaviour<ParameterManager>.Instance.isRandomActionFlag == true) {
+			DoRandomAction();
+		}
 	}
 	
 	void Update()

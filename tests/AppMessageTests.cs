@@ -50,7 +50,7 @@ public class AppMessageTests : Scene
 		Send ("TManager", "StartBoost");
 		Parameters.mood = 20;
 		Assert.Equal (100, Parameters.mood);
-		PlayerPrefs.SetString ("BoostStartTime", System.DateTime.Now.AddMinutes (-7).ToString ());
+		PlayerPrefs.SetString ("BoostStartTime", System.DateTime.Now.AddMinutes (-7).ToString (System.Globalization.CultureInfo.InvariantCulture));
 		Parameters.mood = 20;
 		Assert.Equal (20, Parameters.mood);
 	}

@@ -15,14 +15,17 @@ public class KitTests : Scene
 	{
 		Kit ();
 		ListView listView = GameObject.Find ("ListView").GetComponent<ListView> ();
+		listView.MouseDrag ();
 		Assert.Equal (-2, GameObject.Find ("ListItem1").transform.localPosition.y, 3);
+		GameObject inserted = Clone ();
+		listView.InsertItem (inserted, 1);
+		Host.Frames (1);
+		Assert.Equal (0, List.localPosition.y, 3);
+		Assert.Equal (-2, inserted.transform.localPosition.y, 3);
+		Assert.Equal (-4, GameObject.Find ("ListItem1").transform.localPosition.y, 3);
 		for (int i = 0; i < 5; i++) {
 			listView.AddItem (Clone ());
 		}
-		GameObject inserted = Clone ();
-		listView.InsertItem (inserted, 1);
-		Assert.Equal (-2, inserted.transform.localPosition.y, 3);
-		Assert.Equal (-4, GameObject.Find ("ListItem1").transform.localPosition.y, 3);
 		listView.DeleteItem (inserted);
 		Host.Frames (1);
 		Assert.Equal (-2, GameObject.Find ("ListItem1").transform.localPosition.y, 3);
@@ -33,6 +36,12 @@ public class KitTests : Scene
 		Assert.Equal (6, List.localPosition.y, 3);
 		Host.Pan (new Vector3 (320, 568, 0), new Vector3 (320, -1500, 0));
 		Assert.Equal (0, List.localPosition.y, 3);
+		Host.Swipe ("ListItem1", 0, 120, 6);
+		Host.Frames (20);
+		float scrolled = List.localPosition.y;
+		Host.Swipe ("ListItem1", 0, 0, 12);
+		Host.Frames (20);
+		Assert.Equal (scrolled, List.localPosition.y, 3);
 	}
 
 	[Fact]
@@ -119,7 +128,7 @@ public class KitTests : Scene
 	{
 		Kit ();
 		Assert.Equal ("The quick \nbrown fox \njumps over\n the dog", GameObject.Find ("InputText").guiText.text);
-		Assert.Equal ("The quick brown\n fox jumps over\n the dog", GameObject.Find ("InputTextAddFix").guiText.text);
+		Assert.Equal ("The quick brown\n fox jumps over\n the dog¥naaaaaaaa", GameObject.Find ("InputTextAddFix").guiText.text);
 		Assert.Equal ("The quick brown fox \njumps over the dog", GameObject.Find ("InputTextOtherCam").guiText.text);
 		Camera gui = GameObject.Find ("GUICamera").camera;
 		Assert.Equal (gui.WorldToViewportPoint (Position ("Texts")), Position ("InputText"));
@@ -144,7 +153,7 @@ public class KitTests : Scene
 		Transform pages = GameObject.Find ("Pages").transform;
 		Renderer next = GameObject.Find ("Next").renderer;
 		Renderer prev = GameObject.Find ("Prev").renderer;
-		Assert.True (prev.enabled && !next.enabled);
+		Assert.True (!prev.enabled && next.enabled);
 		Host.Swipe ("CartoonMulti", -200, 0, 6);
 		Host.Frames (20);
 		Assert.Equal (-1, pages.localPosition.x, 3);
@@ -152,7 +161,7 @@ public class KitTests : Scene
 		Host.Swipe ("CartoonMulti", -1500, 0, 12);
 		Host.Frames (30);
 		Assert.Equal (-3, pages.localPosition.x, 3);
-		Assert.True (!prev.enabled && next.enabled);
+		Assert.True (prev.enabled && !next.enabled);
 	}
 
 	[Fact]
@@ -169,12 +178,17 @@ public class KitTests : Scene
 	public void TheSlidingCameraComesInThenCallsBackAndGoes ()
 	{
 		Kit ();
-		bool ended = false;
-		GameObject.Find ("CameraSlide").GetComponent<CameraSlide> ().OnMoveEnd = () => ended = true;
+		int ended = 0;
+		GameObject.Find ("CameraSlide").GetComponent<CameraSlide> ().OnMoveEnd = () => ended++;
+		CameraSlide kept = GameObject.Find ("GUICamera").AddComponent<CameraSlide> ();
+		kept.IsDestroy = false;
+		kept.OnMoveEnd = () => ended++;
 		Host.Frames (10);
 		Assert.InRange (GameObject.Find ("CameraSlide").camera.rect.x, 0.1f, 1.0f);
 		Assert.True (Until (() => !GameObject.Find ("CameraSlide"), 60));
-		Assert.True (ended);
+		Host.Frames (5);
+		Assert.Equal (2, ended);
+		Assert.Equal (0, kept.camera.rect.x);
 	}
 
 	[Fact]

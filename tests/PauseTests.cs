@@ -7,7 +7,7 @@ public class PauseTests : Scene
 	static void Away (double seconds)
 	{
 		foreach (string key in new[] { "WorkStartTime", "SleepStartTime" }) {
-			PlayerPrefs.SetString (key, System.DateTime.Parse (PlayerPrefs.GetString (key)).AddSeconds (-seconds).ToString ());
+			PlayerPrefs.SetString (key, System.DateTime.Parse (PlayerPrefs.GetString (key), System.Globalization.CultureInfo.InvariantCulture).AddSeconds (-seconds).ToString (System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -54,7 +54,7 @@ public class PauseTests : Scene
 		Host.Pause (true);
 		Host.Frames (300);
 		Assert.Equal (20, Parameters.mood);
-		PlayerPrefs.SetString ("SleepStartTime", System.DateTime.Now.AddSeconds (-18).ToString ());
+		PlayerPrefs.SetString ("SleepStartTime", System.DateTime.Now.AddSeconds (-18).ToString (System.Globalization.CultureInfo.InvariantCulture));
 		Host.Pause (false);
 		Assert.InRange (Parameters.mood, 30, 31);
 	}

@@ -6,16 +6,18 @@ using Xunit;
 public class RecordTests : Scene
 {
 	[Fact]
-	public void BuyingARecordChargesOnceShowsTheTapIconAndDownloadsIt ()
+	public void BuyingRecordsChargesEachOnceShowsTheTapIconAndDownloadsThem ()
 	{
 		Room ();
 		Parameters.money = 1000;
-		Send ("TManager", "SendDownloadRecordId", "1");
-		Assert.Equal (800, Parameters.money);
+		Host.SendApp ("TManager", "SendDownloadRecordId", "1");
+		Send ("TManager", "SendDownloadRecordId", "2");
+		Assert.Equal (500, Parameters.money);
 		Assert.True (GameObject.Find ("TapIcon"));
 		Assert.Equal (2, PlayerPrefs.GetInt ("RecordStatus1"));
+		Assert.Equal (2, PlayerPrefs.GetInt ("RecordStatus2"));
 		Assert.Contains ("Already Got", Send ("TManager", "SendDownloadRecordId", "1"));
-		Assert.Equal (800, Parameters.money);
+		Assert.Equal (500, Parameters.money);
 	}
 
 	[Fact]

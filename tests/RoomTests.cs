@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -10,6 +11,21 @@ public class RoomTests : Scene
 		Vector3 start = Position ("Tomie2DParent");
 		Assert.True (Mathf.Abs (start.x) <= 5 && Mathf.Abs (start.z) <= 5 && start.y == 0);
 		Assert.True (Until (() => Position ("Tomie2DParent") != start));
+	}
+
+	[Fact]
+	public void ARandomPoseAtTheStartPlacesTheCharacterAtItsPoint ()
+	{
+		// Eight draws ahead, the start's roll takes the crying pose by the candle.
+		for (int i = 0; i < 8; i++) {
+			Random.Range (0, 30);
+		}
+		global::Room.Build ();
+		Parameters.isRandomActionFlag = true;
+		Host.Frames (1);
+		Assert.Equal ("Tomie2DCryingBody", Body.runtimeAnimatorController.name);
+		Vector3 candle = Position ("AreaCandle");
+		Assert.Equal (new Vector3 (candle.x, 0, candle.z), Position ("Tomie2DParent"));
 	}
 
 	[Fact]
@@ -26,11 +42,20 @@ public class RoomTests : Scene
 	public void TheFirstActivationSetsMoodAndOpensThePresentViewOnceADay ()
 	{
 		Room ();
-		string first = Send ("TManager", "CheckActivationTime");
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo ("ar-SA");
+		string first;
+		try {
+			first = Send ("TManager", "CheckActivationTime");
+		} finally {
+			CultureInfo.CurrentCulture = culture;
+		}
 		Assert.Contains ("native: UpdateMood 60", first);
 		Assert.Contains ("native: OpenPresentView 5001", first);
-		Assert.DoesNotContain ("OpenPresentView", Send ("TManager", "CheckActivationTime"));
-		PlayerPrefs.SetString ("PreviousActivationTime", System.DateTime.Now.AddDays (-1).ToString ());
+		string again = Send ("TManager", "CheckActivationTime");
+		Assert.DoesNotContain ("OpenPresentView", again);
+		Assert.DoesNotContain ("exception", again);
+		PlayerPrefs.SetString ("PreviousActivationTime", System.DateTime.Now.AddDays (-1).ToString (CultureInfo.InvariantCulture));
 		Host.Pause (true);
 		output.GetStringBuilder ().Clear ();
 		Host.Pause (false);
