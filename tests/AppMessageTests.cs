@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -50,7 +51,7 @@ public class AppMessageTests : Scene
 		Send ("TManager", "StartBoost");
 		Parameters.mood = 20;
 		Assert.Equal (100, Parameters.mood);
-		PlayerPrefs.SetString ("BoostStartTime", System.DateTime.Now.AddMinutes (-7).ToString (System.Globalization.CultureInfo.InvariantCulture));
+		PlayerPrefs.SetString ("BoostStartTime", System.DateTime.Now.AddMinutes (-7).ToString (CultureInfo.InvariantCulture));
 		Parameters.mood = 20;
 		Assert.Equal (20, Parameters.mood);
 	}

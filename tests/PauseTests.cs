@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -7,7 +8,7 @@ public class PauseTests : Scene
 	static void Away (double seconds)
 	{
 		foreach (string key in new[] { "WorkStartTime", "SleepStartTime" }) {
-			PlayerPrefs.SetString (key, System.DateTime.Parse (PlayerPrefs.GetString (key), System.Globalization.CultureInfo.InvariantCulture).AddSeconds (-seconds).ToString (System.Globalization.CultureInfo.InvariantCulture));
+			PlayerPrefs.SetString (key, System.DateTime.Parse (PlayerPrefs.GetString (key), CultureInfo.InvariantCulture).AddSeconds (-seconds).ToString (CultureInfo.InvariantCulture));
 		}
 	}
 
@@ -54,7 +55,7 @@ public class PauseTests : Scene
 		Host.Pause (true);
 		Host.Frames (300);
 		Assert.Equal (20, Parameters.mood);
-		PlayerPrefs.SetString ("SleepStartTime", System.DateTime.Now.AddSeconds (-18).ToString (System.Globalization.CultureInfo.InvariantCulture));
+		PlayerPrefs.SetString ("SleepStartTime", System.DateTime.Now.AddSeconds (-18).ToString (CultureInfo.InvariantCulture));
 		Host.Pause (false);
 		Assert.InRange (Parameters.mood, 30, 31);
 	}
